@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadingObj_manager : MonoBehaviour {
+
+    public UILabel label_loading_msg ;
+}

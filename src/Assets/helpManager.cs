@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class helpManager : MonoBehaviour {
+    void onClick_close( )
+    {
+        gameObject.SetActiveRecursively(false);
+    }
+}

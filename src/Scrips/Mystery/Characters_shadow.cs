@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Characters_shadow : MonoBehaviour
+{
+	public ShadowObj myShaodw;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DontDestoryMe : MonoBehaviour
+{
+	void Awake(){
+		DontDestroyOnLoad(this.gameObject);
+	}
+}

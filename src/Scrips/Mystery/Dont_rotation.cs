@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Dont_rotation : MonoBehaviour
+{
+	void Update(){
+		dont_rotation();
+	}
+
+	private void dont_rotation(){
+		Quaternion parentR = transform.parent.transform.localRotation;
+		float _y = parentR.y;
+
+		if(_y!=0){
+			transform.rotation = Quaternion.Euler(0,_y,0);
+		}
+		
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class JTimeManager{
+	public string getTodayStr(){
+		System.DateTime today = System.DateTime.Now;
+		
+		int year = today.Year;
+		int month = today.Month;
+		int date = today.Day;
+		string returnVal = year.ToString()+month.ToString()+date.ToString();
+
+		return returnVal;
+	}
+}
