@@ -176,7 +176,7 @@ public class detailFunc_fighList : MonoBehaviour {
             if (gameInfos20[i].mode == oneGame_infos.MODE.KNIGHT_MONSTER) {
                 labelText = "KNIGHT & MONSTER";
             }
-            if (gameInfos20[i].mode==oneGame_infos.MODE.ALLSTAR) {
+            if (gameInfos20[i].mode==oneGame_infos.MODE.MIX) {
                 labelText = "ALL STAR";
             }
             listItem.label_status.text =  labelText;
