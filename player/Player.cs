@@ -2,6 +2,7 @@
 // to the wall clock and reads a player's commands from standard input (see README).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -13,6 +14,9 @@ using UnityEngine;
 public static class Player {
 	static string[] urls_origin;
 	static Action<UILabel, string> label_printer;
+	static Action<string> output;
+	static readonly List<UILabel> changed_labels = new List<UILabel>();
+	static readonly Dictionary<UILabel, string> printed_labels = new Dictionary<UILabel, string>();
 	static bool is_realtime;
 	static readonly Stopwatch clock = Stopwatch.StartNew();
 	static double next_frame;
@@ -34,12 +38,27 @@ public static class Player {
 		Scenes.Register();
 	}
 
-	// print/Debug.Log lines and every change of an active label's text go to sink
-	public static void Output(Action<string> sink) {
-		Engine.Log = sink;
+	// print/Debug.Log lines and every change of an active label's text go to sink: at once, or per_frame (what a frame
+	// ends up showing, so a label retyped every frame is printed when it changes)
+	public static void Output(Action<string> sink, bool per_frame = false) {
+		Engine.Log = output = sink;
 		if (label_printer != null) UILabel.TextChanged -= label_printer;
-		label_printer = (label, text) => { if (label.gameObject.activeInHierarchy) sink(label.name + ": " + text); };
+		label_printer = (label, text) => {
+			if (per_frame) { if (!changed_labels.Contains(label)) changed_labels.Add(label); }
+			else if (label.gameObject.activeInHierarchy && text != "") sink(label.name + ": " + text);
+		};
 		UILabel.TextChanged += label_printer;
+	}
+
+	static void PrintLabels() {
+		foreach (var label in changed_labels) {
+			if (label == null || !label.gameObject.activeInHierarchy || label.text == "") printed_labels.Remove(label);
+			else if (!printed_labels.TryGetValue(label, out string last) || last != label.text) {
+				printed_labels[label] = label.text;
+				output(label.name + ": " + label.text);
+			}
+		}
+		changed_labels.Clear();
 	}
 
 	// starts a scene as the game would reach it: later scenes first get "0_user"
@@ -51,6 +70,7 @@ public static class Player {
 	// one frame; paced to the wall clock when the player runs for real
 	public static void Frame() {
 		Engine.Step();
+		PrintLabels();
 		if (!is_realtime) return;
 		next_frame = Math.Max(next_frame + Engine.FrameTime, clock.Elapsed.TotalSeconds - 0.5);
 		double wait = next_frame - clock.Elapsed.TotalSeconds;
@@ -61,9 +81,12 @@ public static class Player {
 		return Engine.SceneObjects.Where(o => o != null && o.name == name).OrderByDescending(o => o.activeInHierarchy).ToArray();
 	}
 
-	public static string Tap(string name) {
+	// the active button NAME; the nth one (from 1) when several share the name
+	public static string Tap(string name, int nth = 0) {
 		var buttons = named(name).Select(o => o.GetComponent<UIButtonMessage>()).Where(b => b != null).ToArray();
 		if (buttons.Length == 0) return "no such button " + name;
+		if (nth > 0) buttons = buttons.Where(b => b.gameObject.activeInHierarchy).Skip(nth - 1).Take(1).ToArray();
+		if (buttons.Length == 0) return "no active button " + name + " number " + nth;
 		string refused = null;
 		foreach (var button in buttons) {
 			refused = button.Click();
@@ -131,6 +154,7 @@ public static class Player {
 		try {
 			switch (w[0]) {
 			case "tap" when w.Length == 2: refused = Tap(w[1]); break;
+			case "tap" when w.Length == 3: refused = Tap(w[1], int.Parse(w[2])); break;
 			case "type" when w.Length >= 2: refused = Type(w[1], string.Join(" ", w.Skip(2))); break;
 			case "set" when w.Length >= 4: refused = Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
 			case "drag" when w.Length == 5: refused = Drag(f(w[1]), f(w[2]), f(w[3]), f(w[4])); break;
@@ -154,7 +178,7 @@ public static class Player {
 	static int Main(string[] args) {
 		string data = Environment.GetEnvironmentVariable("FG_DATA") ?? Path.Combine(Environment.CurrentDirectory, ".playdata");
 		Setup(Path.GetFullPath(data), Environment.GetEnvironmentVariable("FG_SERVER"));
-		Output(Console.WriteLine);
+		Output(Console.WriteLine, true);
 		var lines = new BlockingCollection<string>();
 		new Thread(() => {
 			string line;

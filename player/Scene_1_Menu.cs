@@ -60,7 +60,7 @@ public static partial class Scenes {
 		Button("money_monster", money.btnsObj, popupMoney, "onClick_monster");
 		Button("money_close", money.btnsObj, popupMoney, "unShow_popup");
 		money.ad_selectObj = Obj("ad_select", popupMoney);
-		money.label_earnMent = Label("ad_offer", money.ad_selectObj);
+		money.label_earnMent = Label("ad_offer", popupMoney);
 		Button("ad_yes", money.ad_selectObj, popupMoney, "onClick_ad_yes");
 		Button("ad_no", money.ad_selectObj, popupMoney, "onClick_ad_no");
 		money.ad_selectObj.SetActive(false);

@@ -99,10 +99,10 @@ namespace UnityEngine
 
 		public static void LoadScene(string name)
 		{
+			if (!HasScene(name)) { Log("Level '" + name + "' is not in this build"); return; }
 			var op = pendingOp;
 			pendingLevel = null;
 			pendingOp = null;
-			if (!HasScene(name)) { Log("Level '" + name + "' is not in this build"); return; }
 			foreach (var o in objects.ToArray())
 				if (!o.destroyed && o.transform.m_parent == null && !o.isAsset && !o.dontDestroyOnLoad)
 					DestroyGameObject(o);
@@ -139,6 +139,7 @@ namespace UnityEngine
 				var doomed = pendingDestroy.ToArray();
 				pendingDestroy.Clear();
 				foreach (var o in doomed) Object.DestroyImmediate(o);
+				if (pendingLevel != null && !HasScene(pendingLevel)) pendingLevel = null;
 				if (pendingLevel != null) LoadScene(pendingLevel);
 				Compact();
 				prevFingers = fingers;
@@ -152,14 +153,14 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.finished);
 		}
 
-		static bool Runnable(MonoBehaviour b) => !b.destroyed && b.awoken && b.m_enabled && b.gameObject.activeInHierarchy;
+		static bool Runnable(MonoBehaviour b) => !b.destroyed && b.lifeAwoken && b.m_enabled && b.gameObject.activeInHierarchy;
 
 		static void StartPhase()
 		{
 			foreach (var b in behaviours.ToArray())
 			{
-				if (b.started || !Runnable(b)) continue;
-				b.started = true;
+				if (b.lifeStarted || !Runnable(b)) continue;
+				b.lifeStarted = true;
 				if (Call(b, Callbacks(b).Start, null) is IEnumerator e) StartCoroutine(b, e);
 			}
 		}
@@ -168,7 +169,7 @@ namespace UnityEngine
 		{
 			foreach (var b in behaviours.ToArray())
 			{
-				if (!b.started || !Runnable(b)) continue;
+				if (!b.lifeStarted || !Runnable(b)) continue;
 				var m = pick(Callbacks(b));
 				if (m != null) Call(b, m, null);
 			}
@@ -202,8 +203,8 @@ namespace UnityEngine
 
 		static void Wake(MonoBehaviour b)
 		{
-			if (b.destroyed || b.awoken || !b.gameObject.activeInHierarchy || !b.gameObject.InScene) return;
-			b.awoken = true;
+			if (b.destroyed || b.lifeAwoken || !b.gameObject.activeInHierarchy || !b.gameObject.InScene) return;
+			b.lifeAwoken = true;
 			var cb = Callbacks(b);
 			Call(b, cb.Awake, null);
 			if (!b.destroyed && b.m_enabled && b.gameObject.activeInHierarchy) Call(b, cb.OnEnable, null);
@@ -220,7 +221,7 @@ namespace UnityEngine
 				if (!before[i] && sub[i].activeInHierarchy && sub[i].InScene)
 					foreach (var b in Behaviours(sub[i]))
 					{
-						if (!b.awoken) Added(b);
+						if (!b.lifeAwoken) Added(b);
 						else if (b.m_enabled && !b.destroyed) Call(b, Callbacks(b).OnEnable, null);
 					}
 		}
@@ -230,13 +231,13 @@ namespace UnityEngine
 			foreach (var b in Behaviours(o))
 			{
 				StopCoroutines(b, c => true);
-				if (b.awoken && b.m_enabled && !b.destroyed) Call(b, Callbacks(b).OnDisable, null);
+				if (b.lifeAwoken && b.m_enabled && !b.destroyed) Call(b, Callbacks(b).OnDisable, null);
 			}
 		}
 
 		internal static void EnabledChanged(MonoBehaviour b)
 		{
-			if (!b.awoken || b.destroyed || !b.gameObject.activeInHierarchy) return;
+			if (!b.lifeAwoken || b.destroyed || !b.gameObject.activeInHierarchy) return;
 			var cb = Callbacks(b);
 			Call(b, b.m_enabled ? cb.OnEnable : cb.OnDisable, null);
 		}
@@ -256,7 +257,7 @@ namespace UnityEngine
 				foreach (var b in Behaviours(o))
 				{
 					StopCoroutines(b, c => true);
-					if (b.awoken && !b.destroyed) Call(b, Callbacks(b).OnDestroy, null);
+					if (b.lifeAwoken && !b.destroyed) Call(b, Callbacks(b).OnDestroy, null);
 				}
 			foreach (var o in sub)
 			{
@@ -271,8 +272,8 @@ namespace UnityEngine
 			if (c is MonoBehaviour b)
 			{
 				StopCoroutines(b, x => true);
-				if (b.awoken && b.m_enabled && b.gameObject.activeInHierarchy) Call(b, Callbacks(b).OnDisable, null);
-				if (b.awoken) Call(b, Callbacks(b).OnDestroy, null);
+				if (b.lifeAwoken && b.m_enabled && b.gameObject.activeInHierarchy) Call(b, Callbacks(b).OnDisable, null);
+				if (b.lifeAwoken) Call(b, Callbacks(b).OnDestroy, null);
 			}
 			c.destroyed = true;
 			c.gameObject.components.Remove(c);
@@ -377,7 +378,7 @@ namespace UnityEngine
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (owner.destroyed || !owner.gameObject.activeInHierarchy)
 			{
-				Log("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Log("Coroutine couldn't be lifeStarted because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine(routine, owner);

@@ -111,7 +111,7 @@ namespace UnityEngine
 			double d = r * 180 / Math.PI;
 			d %= 360;
 			if (d < 0) d += 360;
-			if (d >= 359.9999) d = 0;
+			if (d >= 359.9999 || d == 0) d = 0;
 			return (float)d;
 		}
 

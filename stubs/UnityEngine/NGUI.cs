@@ -9,7 +9,7 @@ public class UIWidget : MonoBehaviour {
 }
 
 public class UILabel : UIWidget {
-	/// <summary>Raised when a label's text changes (label, new text).</summary>
+	/// <summary>Raised when a label's text changes (label, new text), and when the label is shown or hidden.</summary>
 	public static event System.Action<UILabel, string> TextChanged;
 	string mText = "";
 	public bool applyGradient;
@@ -22,6 +22,8 @@ public class UILabel : UIWidget {
 			TextChanged?.Invoke(this, value);
 		}
 	}
+	void OnEnable() { TextChanged?.Invoke(this, mText); }
+	void OnDisable() { TextChanged?.Invoke(this, mText); }
 }
 
 public class UISprite : UIWidget {

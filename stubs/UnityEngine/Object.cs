@@ -121,7 +121,7 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						list.Add(f);
 			return fieldCache[type] = list.ToArray();
 		}
@@ -147,7 +147,7 @@ namespace UnityEngine
 				foreach (var e in (IList)v) nl.Add(CopyValue(e, map, visited, depth + 1));
 				return nl;
 			}
-			if (t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace == null)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace == null)
 			{
 				// a [Serializable] class of the game: copied by value, as Unity serializes it
 				var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
