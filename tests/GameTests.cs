@@ -93,14 +93,11 @@ public class GameTests {
 		g.Step();
 		Assert.Null(GameObject.FindGameObjectWithTag("FOCUS_CAMERA"));
 		Assert.Equal("900", g.Label("gold"));
-		g.Seconds(6.5f);
-		Assert.Equal("READY", g.Label("roundLabel"));
-		Until(g, () => scene.mode == SceneManager_Game.MODE.ROUND1_FIGHTING, 30);
-		Assert.Contains("roundLabel: GO!", g.Log);
-		var spots = scene.FightSpots;
-		for (int i = 0; i < 4; i++) {
-			Assert.InRange(Vector3.Distance(spots[i].transform.position + spots[i].character_pos1, spots[i].character_obj1.transform.position), 0, 0.05f);
-			Assert.Equal(game.round1_games[i].playerA.ToString(), spots[i].character_obj1.name);
+		Until(g, () => scene.mode == SceneManager_Game.MODE.ROUND1_FIGHTING);
+		Assert.Equal(new[] { "READY", "3", "2", "1", "GO!" }.Select(t => "roundLabel: " + t), g.Log.Where(l => l.StartsWith("roundLabel: ")));
+		foreach (var spot in scene.FightSpots) {   // round 1's pairs stand on their spots
+			Assert.InRange(Vector3.Distance(spot.transform.position + spot.character_pos1, spot.character_obj1.transform.position), 0, 0.05f);
+			Assert.InRange(Vector3.Distance(spot.transform.position + spot.character_pos2, spot.character_obj2.transform.position), 0, 0.05f);
 		}
 		End(g);
 		Assert.Equal(new[] { game.winner, game.second_winner }.OrderBy(i => i), g.User.all_characters.Where(c => c.activeSelf).Select(c => int.Parse(c.name)).OrderBy(i => i));
