@@ -106,11 +106,12 @@ public class ToolsTests {
 		Vector3 stopped = wander.transform.localPosition;
 		g.Seconds(1);
 		Assert.Equal(stopped, wander.transform.localPosition);
-		ArrayList recorded = g.Find("0_SceneManager").GetComponent<saves>().arrayList[0];
-		Assert.Equal(recorded.Count, g.Find("0_SceneManager").GetComponent<saves>().arrayList[2].Count);
+		ArrayList[] recorded = g.Find("0_SceneManager").GetComponent<saves>().arrayList;
+		Assert.Equal(recorded[0].Count, recorded[1].Count);
 		Player.Set("0_SceneManager", "loads.is_load", "true");
-		g.Step();
-		Assert.Equal((Vector3)recorded[0], wander.transform.localPosition);
+		g.Step(4);
+		Assert.Equal((Vector3)recorded[0][3], wander.transform.localPosition);
+		Assert.Equal((Vector3)recorded[1][3], g.Find("wander1").transform.localPosition);
 		g.Seconds(2);
 		Assert.Contains("end", g.Log);
 		Assert.False(g.Find("0_SceneManager").GetComponent<loads>().is_load);

@@ -15,7 +15,7 @@ public class character_animation_manager : MonoBehaviour {
 			transform.Find ("root").GetComponent<Animation> ().CrossFade ("RunFront");
 		}
 		
-		if (character_information.status == Common_character_manager.STATUS.MONK || 
+		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			int ran_run = Random.Range(0, 100);
 			transform.Find ("root").GetComponent<Animation> ().CrossFade ("Run");
@@ -45,7 +45,7 @@ public class character_animation_manager : MonoBehaviour {
 			animation.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f, 1.1f);
 		}
 		
-		if (character_information.status == Common_character_manager.STATUS.MONK || 
+		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Idle");
 			animation.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f, 1.1f);
@@ -74,7 +74,7 @@ public class character_animation_manager : MonoBehaviour {
 			animation.GetComponent<Animation>()["AttackMelee1"].speed = 1f;
 		}
 		
-		if (character_information.status == Common_character_manager.STATUS.MONK || 
+		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Mine1/Attack1");
 			animation.GetComponent<Animation>()["Mine1/Attack1"].speed = 1f;
@@ -103,7 +103,7 @@ public class character_animation_manager : MonoBehaviour {
 			animation.GetComponent<Animation>()["Hit"].speed = 1f;
 		}
 		
-		if (character_information.status == Common_character_manager.STATUS.MONK || 
+		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Hit1");
 			animation.GetComponent<Animation>()["Hit1"].speed = 1f;

@@ -135,7 +135,7 @@ public class Popup_bet_manager : MonoBehaviour {
 
             yield return StartCoroutine(IEnum_ready_for_fight(animation));
             
-            if(characterManager.status == Common_character_manager.STATUS.HUMAN || characterManager.status == Common_character_manager.STATUS.WARRIOR){
+            if(characterManager.status == Common_character_manager.STATUS.MILITIA || characterManager.status == Common_character_manager.STATUS.WARRIOR){
                 print("idle2");
                 animation.CrossFade("Idle2");
                 yield return new WaitForSeconds(UnityEngine.Random.Range(2, 4));
@@ -150,7 +150,7 @@ public class Popup_bet_manager : MonoBehaviour {
             
             yield return StartCoroutine(IEnum_ready_for_fight(animation));
             
-            if (characterManager.status == Common_character_manager.STATUS.HUMAN || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
+            if (characterManager.status == Common_character_manager.STATUS.MILITIA || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
                 animation.CrossFade("Talk");
                 yield return new WaitForSeconds(UnityEngine.Random.Range(2, 4));
             }
@@ -164,7 +164,7 @@ public class Popup_bet_manager : MonoBehaviour {
 
             yield return StartCoroutine(IEnum_ready_for_fight(animation));
             
-            if (characterManager.status == Common_character_manager.STATUS.HUMAN || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
+            if (characterManager.status == Common_character_manager.STATUS.MILITIA || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
                 animation.CrossFade("Idle2");
                 yield return new WaitForSeconds(UnityEngine.Random.Range(2, 4));
             }
@@ -178,7 +178,7 @@ public class Popup_bet_manager : MonoBehaviour {
 
             yield return StartCoroutine(IEnum_ready_for_fight(animation));
             
-            if (characterManager.status == Common_character_manager.STATUS.HUMAN || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
+            if (characterManager.status == Common_character_manager.STATUS.MILITIA || characterManager.status == Common_character_manager.STATUS.WARRIOR) {
                 if (UnityEngine.Random.Range(0, 100) % 2 == 0)
                     animation.CrossFade("Digging");
                 else
