@@ -125,6 +125,7 @@ public class GameTests {
 		Bet(g, 31, 100);
 		var scene = Scene(g);
 		Until(g, () => scene.mode == SceneManager_Game.MODE.ROUND1_END);
+		Assert.Equal("Idle", Gladiator(31).transform.Find("root").GetComponent<Animation>().clip.name);   // a militia stands idle after its win
 		Assert.Equal(42 - 18 + 15, Fighter(31).hp);   // 60 - 42 = 18
 		Assert.Equal(60 - 7, Fighter(32).hp);
 		Assert.Equal(44, Fighter(33).hp);
