@@ -10,6 +10,7 @@ public static partial class Scenes {
 		foreach (string id in new[] { "31", "301", "751" })
 			Add<Animation>(Obj(id, main.character_parentObj));
 		main.titleObj = Obj("title");
+		Add<JStretch_vertical>(Obj("backdrop"));
 		main.labelBelow = Label("labelBelow", null);
 		Add<BoxCollider>(main.labelBelow.gameObject).enabled = false;
 		Add<TweenAlpha>(main.labelBelow.gameObject).enabled = false;

@@ -8,6 +8,7 @@ public static partial class Scenes {
 		var menu = Add<SceneManager_Menu>(manager);
 		menu.cameraObj = Obj("Camera_Roto");
 		menu.baseUI_cameraObj = Obj("Camera_UI");
+		Add<Jstrech>(Obj("backdrop"));
 
 		GameObject loading = Obj("loading");
 		Add<LoadingObj_manager>(loading).label_loading_msg = Label("loading_msg", loading);

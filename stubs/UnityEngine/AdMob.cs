@@ -19,7 +19,7 @@ public class AndroidAdMobController {
 		list.Add(listener);
 	}
 
-	public void StartInterstitialAd() { LoadInterstitialAd(); ShowInterstitialAd(); }
+	public void StartInterstitialAd() { Engine.Log?.Invoke("AdMob: interstitial started"); }
 
 	public void LoadInterstitialAd() {
 		Engine.Log?.Invoke("AdMob: interstitial ad loaded");
