@@ -378,7 +378,7 @@ namespace UnityEngine
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (owner.destroyed || !owner.gameObject.activeInHierarchy)
 			{
-				Log("Coroutine couldn't be lifeStarted because the the game object '" + owner.name + "' is inactive!");
+				Log("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine(routine, owner);
