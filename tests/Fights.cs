@@ -22,4 +22,18 @@ public sealed partial class Game {
 			File.Copy(Path.Combine(Application.temporaryCachePath, file), Path.Combine(Data, "server", file), true);
 		}
 	}
+
+	// the day's files fetched as 1_Menu's game list button does (GameData_downloader, the server time kept), then 2_FightList
+	public void FightList() {
+		var downloader = new GameObject("0_GameData_downloader").AddComponent<GameData_downloader>();
+		downloader.StartCoroutine(downloader.IEnum_Download_datas(null, true));
+		Step(5);
+		Start("2_FightList");
+	}
+
+	// server time now = stamp (the countdowns follow user.standard_timeStamp)
+	public void At(int stamp) {
+		User.standard_timeStamp = stamp;
+		User.standard_deviceTime = DateTime.Now;
+	}
 }

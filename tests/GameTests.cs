@@ -11,11 +11,6 @@ using Xunit;
 public class GameTests {
 	static readonly DateTime Day = new DateTime(2026, 12, 10, 0, 2, 0, DateTimeKind.Utc);
 
-	static void At(Game g, int stamp) {
-		g.User.standard_timeStamp = stamp;
-		g.User.standard_deviceTime = DateTime.Now;
-	}
-
 	static void Until(Game g, Func<bool> done, float seconds = 200) {
 		for (int i = 0; i < seconds * 30 && !done(); i++) g.Step();
 		Assert.True(done());
@@ -52,7 +47,7 @@ public class GameTests {
 
 	// 2_Select at 30 s before the game: bet on gladiator `pick`, then on to 3_Game
 	static void Bet(Game g, int pick, int bet) {
-		At(g, g.User.oneGameInfo.timeStamp - 30);
+		g.At(g.User.oneGameInfo.timeStamp - 30);
 		g.Seconds(1);
 		g.Tap("tutorial_no");
 		var select = g.Find("0_SceneManager").GetComponent<SceneManager_select>();
@@ -65,7 +60,7 @@ public class GameTests {
 		g.Type("bet_input", bet.ToString());
 		g.Tap("bet_ok");
 		g.Seconds(1);
-		At(g, g.User.oneGameInfo.timeStamp);
+		g.At(g.User.oneGameInfo.timeStamp);
 		Until(g, () => Application.loadedLevelName == "3_Game", 10);
 	}
 
@@ -77,12 +72,9 @@ public class GameTests {
 			var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["nickname"] = "Tester", ["hometown"] = "Rome", ["gold"] = "1000" });
 			Assert.Equal("success", http.PostAsync(g.Server.BaseUrl + "/phps/fantasy_gladiator/join_member.php", form).Result.Content.ReadAsStringAsync().Result);
 		}
-		var downloader = new GameObject("0_GameData_downloader").AddComponent<GameData_downloader>();
-		downloader.StartCoroutine(downloader.IEnum_Download_datas(null, true));
-		g.Step(5);
-		g.Start("2_FightList");
+		g.FightList();
 		g.User.nickName = "Tester";
-		At(g, (int)(Day - DateTime.UnixEpoch).TotalSeconds);
+		g.At((int)(Day - DateTime.UnixEpoch).TotalSeconds);
 		g.Step(3);
 		g.Tap("game(Clone)");
 		g.Step(3);

@@ -10,22 +10,13 @@ public class SelectTests {
 
 	static int Stamp(DateTime t) => (int)(t - DateTime.UnixEpoch).TotalSeconds;
 
-	// server time now = stamp (the countdowns follow user.standard_timeStamp)
-	static void At(Game g, int stamp) {
-		g.User.standard_timeStamp = stamp;
-		g.User.standard_deviceTime = DateTime.Now;
-	}
-
-	// the day's files fetched as 1_Menu's game list button does (GameData_downloader), then 2_FightList at server time `clock`
+	// 2_FightList at server time `clock`
 	static Game FightList(DateTime clock) {
 		var g = new Game(clock: clock);
 		g.MakeFights(clock.Date);
 		g.Server.Clock = clock;
-		var downloader = new GameObject("0_GameData_downloader").AddComponent<GameData_downloader>();
-		downloader.StartCoroutine(downloader.IEnum_Download_datas(null, true));
-		g.Step(5);
-		g.Start("2_FightList");
-		At(g, Stamp(clock));
+		g.FightList();
+		g.At(Stamp(clock));
 		g.Step(3);
 		return g;
 	}
@@ -41,7 +32,7 @@ public class SelectTests {
 			timeStamp = 1000, all_characters = new[] { 31, 32, 33, 34, 35, 36, 37, 38 },
 			win_number = new[] { 1, 2, 7, 4, 5, 0, 6, 8 }, second_number = new[] { 1, 2, 3, 4, 5, 0, 6, 8 },
 			lucky = new byte[] { 60, 70, 60, 90, 80, 100, 70, 80 } };
-		At(g, 940);
+		g.At(940);
 		g.Seconds(1);
 		g.Tap("tutorial_no");
 		return g;
@@ -56,7 +47,7 @@ public class SelectTests {
 		Assert.Equal(new[] { "20 Secs", "50 Secs", "1 Min", "2 Mins" }, items.Take(4).Select(i => i.label_open_info.text));
 		Assert.Equal(new[] { true, true, false }, items.Take(3).Select(i => i.sprite_play.gameObject.activeSelf));
 
-		At(g, Stamp(Day.AddSeconds(140)));   // the first game 10 s away: rebuilt from the next one
+		g.At(Stamp(Day.AddSeconds(140)));   // the first game 10 s away: rebuilt from the next one
 		g.Step(3);
 		Assert.Equal(new[] { "MILITIA & WARRIOR", "HUMAN & HUMAN" }, Items(g).Take(2).Select(i => i.label_status.text));
 		Assert.Equal("30 Secs", Items(g)[0].label_open_info.text);
@@ -73,7 +64,7 @@ public class SelectTests {
 		g.Step(3);
 		var game = g.User.oneGameInfo;
 		var scene = g.Find("0_SceneManager").GetComponent<SceneManager_select>();
-		At(g, game.timeStamp - 25);
+		g.At(game.timeStamp - 25);
 		g.Step(2);
 		g.Tap("tutorial_no");
 		Assert.Equal("24", g.Label("countdown"));   // whole seconds left of 25 minus a moment
@@ -90,7 +81,7 @@ public class SelectTests {
 		Assert.False(g.Find("right").activeSelf);
 		Assert.True(g.Find("waiting_others").transform.localPosition.x < 0);
 
-		At(g, game.timeStamp);
+		g.At(game.timeStamp);
 		for (int i = 0; i < 100 && Application.loadedLevelName != "3_Game"; i++) g.Step();
 		Assert.Equal("3_Game", Application.loadedLevelName);
 		Assert.Equal(900, g.User.myGold);
@@ -160,7 +151,7 @@ public class SelectTests {
 		}
 		Assert.True(g.Find("right").activeSelf);
 
-		At(g, 1000);
+		g.At(1000);
 		g.Seconds(1.5f);
 		Assert.True(g.Find("popup_warning").activeSelf);
 		g.Tap("warning_back");
