@@ -267,7 +267,7 @@ public class MenuTests {
 			("abc", "Nickname must be between 4 and 15 characters long."),
 			("abcdefghijklmnop", "Nickname must be between 4 and 15 characters long."),
 			("ab_cd", "Please input alphanumeric characters only"),
-			("taken1", "This nickname already exist. Change your nickname."),
+			("Taken1", "This nickname already exist. Change your nickname."),
 		}) {
 			g.Type("input_nickname", nick);
 			g.Tap("join_ok");

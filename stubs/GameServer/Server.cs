@@ -30,7 +30,7 @@ namespace GameServer
 		readonly string dataFolder;
 		readonly int requestedPort;
 		// nickname -> (hometown, gold); nicknames are unique regardless of case, as in a MySQL table
-		readonly Dictionary<string, (string hometown, int gold)> members = new Dictionary<string, (string hometown, int gold)>(StringComparer.OrdinalIgnoreCase);
+		readonly Dictionary<string, (string hometown, int gold)> members = new Dictionary<string, (string hometown, int gold)>();
 		readonly List<string> joinOrder = new List<string>();
 
 		HttpListener listener;
@@ -59,7 +59,7 @@ namespace GameServer
 
 		public IReadOnlyDictionary<string, (string hometown, int gold)> Members
 		{
-			get { lock (gate) return new Dictionary<string, (string hometown, int gold)>(members, StringComparer.OrdinalIgnoreCase); }
+			get { lock (gate) return new Dictionary<string, (string hometown, int gold)>(members); }
 		}
 
 		public void Start()
@@ -200,14 +200,14 @@ namespace GameServer
 				order = joinOrder.Select((name, index) => (name, index))
 					.OrderByDescending(x => members[x.name].gold).ThenBy(x => x.index)
 					.Select(x => x.name).ToList();
-				snapshot = new Dictionary<string, (string hometown, int gold)>(members, StringComparer.OrdinalIgnoreCase);
+				snapshot = new Dictionary<string, (string hometown, int gold)>(members);
 			}
 			var list = order.Take(100).Select(name => new Dictionary<string, string> {
 				["nickname"] = name,
 				["hometown"] = snapshot[name].hometown,
 				["gold"] = snapshot[name].gold.ToString(),
 			}).ToList();
-			int rank = order.FindIndex(name => string.Equals(name, nickname, StringComparison.OrdinalIgnoreCase)) + 1;
+			int rank = order.IndexOf(nickname) + 1;
 			return JsonSerializer.Serialize(list) + "!" + rank;
 		}
 
@@ -245,30 +245,12 @@ namespace GameServer
 
 		static int ParseGold(string gold) => int.TryParse((gold ?? string.Empty).Trim(), out int g) ? g : 0;
 
-		/// <summary>Query string plus the body: url-encoded or multipart/form-data.</summary>
+		/// <summary>The url-encoded form of the body.</summary>
 		static Dictionary<string, string> ReadForm(HttpListenerRequest request)
 		{
 			var form = new Dictionary<string, string>();
-			ParseUrlEncoded(request.Url.Query.TrimStart('?'), form);
-			if (!request.HasEntityBody) return form;
-			string body;
 			using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
-				body = reader.ReadToEnd();
-			string type = request.ContentType ?? string.Empty;
-			var boundary = Regex.Match(type, @"boundary=""?([^"";]+)""?");
-			if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase) && boundary.Success) {
-				foreach (string part in body.Split("--" + boundary.Groups[1].Value)) {
-					int split = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-					if (split < 0) continue;
-					var name = Regex.Match(part.Substring(0, split), @"name=""([^""]*)""");
-					if (!name.Success) continue;
-					string value = part.Substring(split + 4);
-					if (value.EndsWith("\r\n")) value = value.Substring(0, value.Length - 2);
-					form[name.Groups[1].Value] = value;
-				}
-			} else {
-				ParseUrlEncoded(body, form);
-			}
+				ParseUrlEncoded(reader.ReadToEnd(), form);
 			return form;
 		}
 
