@@ -140,7 +140,6 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		public static bool HasKey(string key) => prefs.ContainsKey(key);
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) =>
 			prefs.TryGetValue(key, out var v) && v.isInt && int.TryParse(v.value, out var i) ? i : defaultValue;

@@ -531,9 +531,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Touch[] touches => Engine.Touches();
-		public static int touchCount => Engine.FingerCount;
 		public static Vector3 mousePosition => Engine.MousePosition;
-		public static bool GetMouseButton(int button) => button == 0 && Engine.FingerCount > 0;
 		public static bool GetMouseButtonDown(int button) => button == 0 && Engine.FingerCount > 0 && !Engine.WasDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && Engine.FingerCount == 0 && Engine.WasDown;
 	}

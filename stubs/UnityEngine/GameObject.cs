@@ -76,19 +76,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			if (!includeInactive && !activeInHierarchy) return default;
-			var mine = GetComponent<T>();
-			if (mine != null) return mine;
-			foreach (var child in m_transform.children.ToArray())
-			{
-				var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-				if (found != null) return found;
-			}
-			return default;
-		}
-
 		public void SetActive(bool value)
 		{
 			Engine.ChangeActive(this, () => m_activeSelf = value);

@@ -65,11 +65,6 @@ namespace UnityEngine
 		internal virtual float WorldRadius => 0.5f * MaxScale;
 		internal float MaxScale { get { var s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
 	}
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-		internal override float WorldRadius => radius * MaxScale;
-	}
 	public class CapsuleCollider : Collider
 	{
 		public float radius = 0.5f;
@@ -93,7 +88,6 @@ namespace UnityEngine
 	{
 		public RigidbodyConstraints constraints;
 		public bool isKinematic;
-		public Vector3 velocity;
 	}
 
 	public class AnimationClip : Object { }
@@ -110,10 +104,8 @@ namespace UnityEngine
 	{
 		[NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		AnimationClip m_clip;
-		bool m_playing;
 
 		public AnimationClip clip { get => m_clip; set => m_clip = value; }
-		public bool isPlaying => m_playing;
 		public AnimationState this[string name]
 		{
 			get
@@ -123,10 +115,9 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public bool Play(string animation) { m_clip = this[animation].clip; m_playing = true; return true; }
+		public bool Play(string animation) { m_clip = this[animation].clip; return true; }
 		public void CrossFade(string animation) => Play(animation);
-		public void Stop() => m_playing = false;
-		public bool IsPlaying(string name) => m_playing && m_clip != null && m_clip.name == name;
+		public void Stop() { }
 	}
 
 	public class AudioClip : Object { }
@@ -154,7 +145,6 @@ namespace UnityEngine
 			set => m_materials = value == null ? new Material[0] : (Material[])value.Clone();
 		}
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Material : Object
 	{

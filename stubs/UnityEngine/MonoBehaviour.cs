@@ -10,10 +10,8 @@ namespace UnityEngine
 		public Transform transform => m_gameObject?.transform;
 		public override string name { get => m_gameObject?.name; set => m_gameObject.name = value; }
 		public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
-		public bool CompareTag(string tag) => m_gameObject.tag == tag;
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
 		public void SendMessage(string methodName, object value = null) => m_gameObject.SendMessage(methodName, value);
 	}
 
@@ -39,7 +37,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 		public static void print(object message) => Debug.Log(message);
 	}
 
