@@ -100,26 +100,10 @@ public static partial class Scenes {
 		shower.popup_bg.SetActive(false);
 
 		// the tutorial: slides in from the right; the second step waits for next
-		GameObject tutorial = menu.tutorialObj = Obj("Tutorial_obj(Manager)");
-		tutorial.transform.localPosition = new Vector3(1030, 0, 0);
-		var tm = Add<Tutorial_manager>(tutorial);
-		tm.rootObj = Obj("tutorial_root", tutorial);
-		tm.btnYes = Button("tutorial_yes", tm.rootObj, tutorial, "onClick_yes");
-		tm.btnNo = Button("tutorial_no", tm.rootObj, tutorial, "onClick_no");
-		tm.btnNext = Button("tutorial_next", tm.rootObj, tutorial, "onClick_next");
-		tm.btnExit = Button("tutorial_exit", tm.rootObj, tutorial, "onClick_exit");
-		tm.labelMent = Label("tutorial_ment", tm.rootObj);
-		Add<JTyping_Ani>(tm.labelMent.gameObject);
-		Add<AudioSource>(tm.labelMent.gameObject);
-		tm.barObj = Obj("tutorial_bar", tm.rootObj);
-		tm.dimdObj = Add<UISprite>(Obj("tutorial_dimd", tm.rootObj)).gameObject;
-		tm.arrowObj = Obj("tutorial_arrow", tm.rootObj);
-		tm.rootObj.SetActive(false);
-		Add<Tutorial_detailFuncs>(tutorial).tutorials = new[] {
+		menu.tutorialObj = Tutorial(
 			Menu_tutorialStep("THIS IS YOUR GOLD AND YOUR STATUS.", 1f, false, new Vector3(-300, 200, 0), 90f),
 			Menu_tutorialStep("TAP GAME LIST TO BET ON THE NEXT TOURNAMENT.", 0.5f, true, new Vector3(0, 50, 0), 0f),
-			Menu_tutorialStep("BUY SLAVES TO RAISE YOUR STATUS AND BETTING LIMIT.", 1f, false, new Vector3(0, -50, 0), 0f),
-		};
+			Menu_tutorialStep("BUY SLAVES TO RAISE YOUR STATUS AND BETTING LIMIT.", 1f, false, new Vector3(0, -50, 0), 0f)).gameObject;
 
 		Add<GameData_downloader>(Obj("0_GameData_downloader"));
 	}

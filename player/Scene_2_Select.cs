@@ -96,28 +96,9 @@ public static partial class Scenes {
 
 	// the select scene's tutorial offer: yes -> two typed steps (the second waits for next), no / exit
 	static Tutorial_manager SelectTutorial() {
-		GameObject obj = Obj("Tutorial_obj(Manager)");
-		obj.transform.localPosition = new Vector3(1030, 0, 0);
-		var tutorial = Add<Tutorial_manager>(obj);
-		var steps = Add<Tutorial_detailFuncs>(obj);
-		GameObject root = Obj("tutorial_root", obj);
-		tutorial.rootObj = root;
-		tutorial.btnYes = Button("tutorial_yes", root, obj, "onClick_yes");
-		tutorial.btnNo = Button("tutorial_no", root, obj, "onClick_no");
-		tutorial.btnNext = Button("tutorial_next", root, obj, "onClick_next");
-		tutorial.btnExit = Button("tutorial_exit", root, obj, "onClick_exit");
-		tutorial.labelMent = Label("tutorial_ment", root);
-		Add<JTyping_Ani>(tutorial.labelMent.gameObject);
-		Add<AudioSource>(tutorial.labelMent.gameObject);
-		tutorial.barObj = Obj("tutorial_bar", root);
-		tutorial.dimdObj = Add<UISprite>(Obj("tutorial_dimd", root)).gameObject;
-		tutorial.arrowObj = Obj("tutorial_arrow", root);
-		steps.tutorials = new[] {
+		return Tutorial(
 			new Tutorial_detailFuncs.TUTORIALS { message = "SEE THE GLADIATORS WITH THE ARROWS.", delayTime = 1f, is_with_ani = true,
 				pos_arrow = new Vector3(-300, 0, 0), pos_bar = new Vector3(0, -150, 0), arrow_aniTime = 0.5f, bar_aniTime = 0.5f },
-			new Tutorial_detailFuncs.TUTORIALS { message = "TAP SELECT AND BET BEFORE THE COUNTDOWN ENDS.", delayTime = 1f, is_pause = true },
-		};
-		root.SetActive(false);
-		return tutorial;
+			new Tutorial_detailFuncs.TUTORIALS { message = "TAP SELECT AND BET BEFORE THE COUNTDOWN ENDS.", delayTime = 1f, is_pause = true });
 	}
 }

@@ -74,30 +74,11 @@ public static partial class Scenes {
 
 	// slides in once (PlayerPrefs "4_hunter1_tutoril_show"); the remaining time stands while it shows
 	static Tutorial_manager HuntTutorial() {
-		GameObject obj = Obj("Tutorial_obj(Manager)");
-		obj.transform.localPosition = new Vector3(1030, 0, 0);
-		var tutorial = Add<Tutorial_manager>(obj);
-		var steps = Add<Tutorial_detailFuncs>(obj);
-		tutorial.rootObj = Obj("tutorial_root", obj);
-		tutorial.dimdObj = Obj("tutorial_dimd", tutorial.rootObj);
-		Add<UIWidget>(tutorial.dimdObj);
-		tutorial.labelMent = Label("tutorial_ment", tutorial.rootObj);
-		Add<JTyping_Ani>(tutorial.labelMent.gameObject);
-		Add<AudioSource>(tutorial.labelMent.gameObject);
-		tutorial.arrowObj = Obj("tutorial_arrow", tutorial.rootObj);
-		tutorial.barObj = Obj("tutorial_bar", tutorial.rootObj);
-		tutorial.btnYes = Button("tutorial_yes", tutorial.rootObj, obj, "onClick_yes");
-		tutorial.btnNo = Button("tutorial_no", tutorial.rootObj, obj, "onClick_no");
-		tutorial.btnNext = Button("tutorial_next", tutorial.rootObj, obj, "onClick_next");
-		tutorial.btnExit = Button("tutorial_exit", tutorial.rootObj, obj, "onClick_exit");
-		tutorial.rootObj.SetActive(false);
-		steps.tutorials = new[] {
+		return Tutorial(
 			new Tutorial_detailFuncs.TUTORIALS { message = "DRAG TO AIM AT A MONSTER.", delayTime = 1, is_pause = true,
 				is_with_ani = true, pos_arrow = new Vector3(0, 100, 0), pos_bar = new Vector3(0, 100, 0), arrow_aniTime = 0.5f, bar_aniTime = 0.5f },
 			new Tutorial_detailFuncs.TUTORIALS { message = "SHOOT WHEN THE GAUGE IS HIGH.", delayTime = 1, is_pause = true,
 				is_with_ani = true, pos_arrow = new Vector3(300, -150, 0), angleZ_arrow = -90, pos_bar = new Vector3(300, -150, 0), arrow_aniTime = 0.5f, bar_aniTime = 0.5f },
-			new Tutorial_detailFuncs.TUTORIALS { message = "EVERY KILL PAYS MORE!", delayTime = 1.5f },
-		};
-		return tutorial;
+			new Tutorial_detailFuncs.TUTORIALS { message = "EVERY KILL PAYS MORE!", delayTime = 1.5f });
 	}
 }

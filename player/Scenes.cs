@@ -75,6 +75,27 @@ public static partial class Scenes {
 		return label;
 	}
 
+	// "Tutorial_obj(Manager)": the offer (yes / no), its typed steps (next, exit), off-screen until shown
+	public static Tutorial_manager Tutorial(params Tutorial_detailFuncs.TUTORIALS[] steps) {
+		GameObject tutorial = Obj("Tutorial_obj(Manager)");
+		tutorial.transform.localPosition = new Vector3(1030, 0, 0);
+		var tm = Add<Tutorial_manager>(tutorial);
+		tm.rootObj = Obj("tutorial_root", tutorial);
+		tm.btnYes = Button("tutorial_yes", tm.rootObj, tutorial, "onClick_yes");
+		tm.btnNo = Button("tutorial_no", tm.rootObj, tutorial, "onClick_no");
+		tm.btnNext = Button("tutorial_next", tm.rootObj, tutorial, "onClick_next");
+		tm.btnExit = Button("tutorial_exit", tm.rootObj, tutorial, "onClick_exit");
+		tm.labelMent = Label("tutorial_ment", tm.rootObj);
+		Add<JTyping_Ani>(tm.labelMent.gameObject);
+		Add<AudioSource>(tm.labelMent.gameObject);
+		tm.barObj = Obj("tutorial_bar", tm.rootObj);
+		tm.dimdObj = Add<UISprite>(Obj("tutorial_dimd", tm.rootObj)).gameObject;
+		tm.arrowObj = Obj("tutorial_arrow", tm.rootObj);
+		tm.rootObj.SetActive(false);
+		Add<Tutorial_detailFuncs>(tutorial).tutorials = steps;
+		return tm;
+	}
+
 	// the "0_user" prefab: the player's profile and the services that live on it
 	public static GameObject UserPrefab() {
 		if (user_prefab != null) return user_prefab;
