@@ -16,6 +16,7 @@ public static class Player {
 	static Action<UILabel, string> label_printer;
 	static Action<string> output;
 	static readonly List<UILabel> changed_labels = new List<UILabel>();
+	static List<UILabel> labels = new List<UILabel>();
 	static readonly Dictionary<UILabel, string> printed_labels = new Dictionary<UILabel, string>();
 	static bool is_realtime;
 	static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -38,27 +39,39 @@ public static class Player {
 		Scenes.Register();
 	}
 
-	// print/Debug.Log lines and every change of an active label's text go to sink: at once, or per_frame (what a frame
-	// ends up showing, so a label retyped every frame is printed when it changes)
-	public static void Output(Action<string> sink, bool per_frame = false) {
+	// print/Debug.Log lines go to sink, and once a frame what the labels show (PrintLabels), so a label retyped every
+	// frame is printed when it changes
+	public static void Output(Action<string> sink) {
 		Engine.Log = output = sink;
 		if (label_printer != null) UILabel.TextChanged -= label_printer;
-		label_printer = (label, text) => {
-			if (per_frame) { if (!changed_labels.Contains(label)) changed_labels.Add(label); }
-			else if (label.gameObject.activeInHierarchy && text != "") sink(label.name + ": " + text);
-		};
+		label_printer = (label, text) => { if (!changed_labels.Contains(label)) changed_labels.Add(label); };
 		UILabel.TextChanged += label_printer;
 	}
 
+	static bool scaled_to_zero(Transform t) {
+		for (; t != null; t = t.parent) if (t.localScale == Vector3.zero) return true;
+		return false;
+	}
+
+	// what Unity's UI camera cannot touch: outside the 854 x 480 screen (centre 0,0) or scaled to zero
+	static bool off_screen(Transform t) {
+		return Math.Abs(t.position.x) > Screen.width / 2f || Math.Abs(t.position.y) > Screen.height / 2f || scaled_to_zero(t);
+	}
+
+	// every label seen, this frame's changes first: printed when it comes into view (active, with text, neither it nor a
+	// parent scaled to zero) and when its text changes in view
 	static void PrintLabels() {
-		foreach (var label in changed_labels) {
-			if (label == null || !label.gameObject.activeInHierarchy || label.text == "") printed_labels.Remove(label);
+		labels = changed_labels.Union(labels).ToList();
+		changed_labels.Clear();
+		foreach (var label in labels) {
+			if (label == null || !label.gameObject.activeInHierarchy || label.text == "" || scaled_to_zero(label.transform))
+				printed_labels.Remove(label);
 			else if (!printed_labels.TryGetValue(label, out string last) || last != label.text) {
 				printed_labels[label] = label.text;
 				output(label.name + ": " + label.text);
 			}
 		}
-		changed_labels.Clear();
+		labels.RemoveAll(label => label == null);
 	}
 
 	// starts a scene as the game would reach it: later scenes first get "0_user"
@@ -81,7 +94,7 @@ public static class Player {
 		return Engine.SceneObjects.Where(o => o != null && o.name == name).OrderByDescending(o => o.activeInHierarchy).ToArray();
 	}
 
-	// the active button NAME; the nth one (from 1) when several share the name
+	// the active button NAME, refused off screen; the nth active one (from 1) when several share the name
 	public static string Tap(string name, int nth = 0) {
 		var buttons = named(name).Select(o => o.GetComponent<UIButtonMessage>()).Where(b => b != null).ToArray();
 		if (buttons.Length == 0) return "no such button " + name;
@@ -89,7 +102,7 @@ public static class Player {
 		if (buttons.Length == 0) return "no active button " + name + " number " + nth;
 		string refused = null;
 		foreach (var button in buttons) {
-			refused = button.Click();
+			refused = button.gameObject.activeInHierarchy && off_screen(button.transform) ? "off screen" : button.Click();
 			if (refused == null) return null;
 		}
 		return name + ": " + refused;
@@ -178,7 +191,7 @@ public static class Player {
 	static int Main(string[] args) {
 		string data = Environment.GetEnvironmentVariable("FG_DATA") ?? Path.Combine(Environment.CurrentDirectory, ".playdata");
 		Setup(Path.GetFullPath(data), Environment.GetEnvironmentVariable("FG_SERVER"));
-		Output(Console.WriteLine, true);
+		Output(Console.WriteLine);
 		var lines = new BlockingCollection<string>();
 		new Thread(() => {
 			string line;

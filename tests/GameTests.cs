@@ -56,7 +56,7 @@ public class GameTests {
 			g.Seconds(1);
 		}
 		g.Tap("select");
-		g.Step();
+		g.Seconds(1);
 		g.Type("bet_input", bet.ToString());
 		g.Tap("bet_ok");
 		g.Seconds(1);
@@ -146,6 +146,14 @@ public class GameTests {
 		Assert.Equal("YOU GOT 3600000 GOLD", g.Label("earning_result"));
 	}
 
+	[Fact]
+	public void The_same_event_prints_each_time_it_pops_up() {
+		using var g = Made("AA", "A", "A", "A", "AA", "A", "A");
+		Bet(g, 31, 100);
+		End(g);
+		Assert.Equal(new[] { "event: COMBO + 2", "event: COMBO + 2", "event: A Greate Victory" }, g.Log.Where(l => l.StartsWith("event: ")));
+	}
+
 	static IEnumerable<string> Labels(Game g, string name) => Enumerable.Range(1, 3).Select(i => g.Label(name + i));
 	static float Y(Game g, string name) => g.Find(name).transform.localPosition.y;
 
@@ -179,17 +187,26 @@ public class GameTests {
 		using (var g = Made(E)) {
 			Bet(g, 32, 100);
 			Until(g, () => g.Logged("event: You lost"));
+			Assert.Equal("collect: off screen", Player.Tap("collect"));   // the earnings popup waits above the screen
 			g.Seconds(2.1f);
 			Assert.Equal(0f, Y(g, "popup_continue"), 1);
 			g.Tap("continue");
 			g.Seconds(1);
 			Assert.Equal(600f, Y(g, "popup_continue"), 1);
+			Assert.Equal("leave: off screen", Player.Tap("leave"));
 			End(g);
 			Assert.Equal("", g.Label("earning_result"));
+			g.Tap("collect");
+			g.Seconds(0.5f);
+			Assert.Equal((900, "1_Menu"), (g.User.myGold, Application.loadedLevelName));
+		}
+		using (var g = Made(E)) {   // leave: to the menu at once, the bet lost
+			Bet(g, 32, 100);
+			Until(g, () => g.Logged("event: You lost"));
+			g.Seconds(2.1f);
 			g.Tap("leave");
 			g.Seconds(0.5f);
-			Assert.Equal("1_Menu", Application.loadedLevelName);
-			Assert.Equal(900, g.User.myGold);
+			Assert.Equal((900, "1_Menu"), (g.User.myGold, Application.loadedLevelName));
 		}
 	}
 }

@@ -29,11 +29,11 @@ public sealed partial class Game : IDisposable {
 	}
 
 	public void Step(int frames = 1) {
-		Engine.Step(frames);
+		for (int i = 0; i < frames; i++) Player.Frame();
 	}
 
 	public void Seconds(float seconds) {
-		Engine.StepSeconds(seconds);
+		Step((int)Math.Ceiling(seconds / Engine.FrameTime - 1e-6));
 	}
 
 	public void Tap(string name) {

@@ -70,8 +70,10 @@ public class HuntTests {
 
 		Assert.True(Shoot(g, false));                // too early, aimed at nothing
 		Assert.Single(g.Log, "failed");
+		Assert.Single(g.Log, "resultLabel: MISS");   // printed when it pops up, not at load
 		Assert.True(Shoot(g, true));                 // in time, straight ahead: between the monsters
 		Assert.Single(g.Log, "failed");
+		Assert.Equal(2, g.Log.Count(l => l == "resultLabel: MISS"));
 		Assert.Equal(1000, g.User.myGold);
 
 		hunt.cam3d.transform.localEulerAngles = new Vector3(0, 6, 0);

@@ -108,6 +108,7 @@ public class MenuTests {
 		Assert.Equal(-600f, Y(g, "popup_money"), 1);
 
 		g.Tap("money");
+		g.Seconds(1);
 		g.Tap("money_monster");
 		g.Step();
 		Assert.Equal("4_hunter1", Application.loadedLevelName);
@@ -211,6 +212,19 @@ public class MenuTests {
 		Assert.True(File.Exists(Path.Combine(g.Data, "client", "cache", "202506010.dat")));
 	}
 
+	// the player's touch: a popup still below the screen, or a button scaled to zero, takes no tap
+	[Fact]
+	public void Taps_off_screen_or_scaled_to_zero_are_refused() {
+		using var g = Menu(new Game());
+		foreach (string button in new[] { "buy", "help", "money_monster" })
+			Assert.Equal(button + ": off screen", Player.Tap(button));
+		g.Step();
+		Assert.Equal(("1_Menu", 1000, 0), (Application.loadedLevelName, g.User.myGold, g.User.mySlave_num));
+		Assert.False(g.Logged("gladiator-help"));
+		g.Find("popup_menu").transform.localScale = Vector3.zero;
+		Assert.Equal("status: off screen", Player.Tap("status"));
+	}
+
 	// rules: slave thresholds, the +10 step from rank 5, not enough gold
 	[Fact]
 	public void Status_thresholds_ten_slave_step_and_no_gold() {
@@ -219,6 +233,8 @@ public class MenuTests {
 		g.User.refresh_user_status();
 		g.User.myGold = 1100;
 		g.Seconds(2.5f);
+		g.Tap("status");
+		g.Seconds(1.5f);
 		g.Tap("buy");
 		g.Seconds(0.2f);
 		Assert.Equal((user_glad.STATUS.EQUES, 20, 1000), (g.User.status, g.User.mySlave_num, g.User.myGold));
@@ -243,6 +259,7 @@ public class MenuTests {
 		string today = new JTimeManager().getTodayStr();
 		PlayerPrefs.SetInt(today, 6);
 		g.Tap("money");
+		g.Seconds(1);
 		g.Tap("ads");
 		g.Step();
 		Assert.True(Active(g, "ad_deny"));
@@ -295,7 +312,7 @@ public class MenuTests {
 		foreach (var (gold, rank) in new[] { (1350, "1st"), (1250, "2nd"), (1150, "3rd"), (1050, "4th"), (350, "11th"), (250, "12th"), (150, "13th") }) {
 			g.User.myGold = gold;
 			g.Tap("ranking");
-			g.Seconds(0.5f);
+			g.Seconds(1);
 			Assert.Equal("MY RANKING :  " + rank, g.Label("my_ranking"));
 			g.Tap("ranking_close");
 			g.Seconds(1);

@@ -65,7 +65,7 @@ public class SelectTests {
 		var game = g.User.oneGameInfo;
 		var scene = g.Find("0_SceneManager").GetComponent<SceneManager_select>();
 		g.At(game.timeStamp - 25);
-		g.Step(2);
+		g.Seconds(1);
 		g.Tap("tutorial_no");
 		Assert.Equal("24", g.Label("countdown"));   // whole seconds left of 25 minus a moment
 		g.Tap("right");
@@ -73,7 +73,7 @@ public class SelectTests {
 		Assert.Equal(scene.characterObj[1].GetComponent<Common_character_manager>().names, g.Label("name"));
 
 		g.Tap("select");
-		g.Step();
+		g.Seconds(1);
 		g.Type("bet_input", "100");
 		g.Tap("bet_ok");
 		g.Seconds(1);
@@ -140,7 +140,7 @@ public class SelectTests {
 	public void Bet_refuses_bad_amounts_and_no_bet_ends_at_the_warning() {
 		using var g = Select();
 		g.Tap("select");
-		g.Step();
+		g.Seconds(1);
 		Assert.Equal("MAX :  100", g.Label("bet_input_label"));
 		g.User.myGold = 50;
 		foreach (var (bet, warning) in new[] { ("101", "You exceed the maximum limit."), ("80", "Not enough gold!"), ("ten", ""), ("", "") }) {

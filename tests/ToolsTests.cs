@@ -87,6 +87,7 @@ public class ToolsTests {
 		g.Step();
 		Assert.Equal(-600, g.Find("title").transform.localPosition.x);
 		Assert.False(g.Find("logo1").GetComponent<TweenPosition>().enabled);
+		g.Seconds(1.5f);
 		g.Tap("toGame");
 		g.Step();
 		Assert.True(g.Logged("2_gameCoffee"));

@@ -29,7 +29,7 @@ namespace GameServer
 		readonly object gate = new object();
 		readonly string dataFolder;
 		readonly int requestedPort;
-		// nickname -> (hometown, gold); nicknames are unique regardless of case, as in a MySQL table
+		// nickname -> (hometown, gold); nicknames are compared exactly (case matters)
 		readonly Dictionary<string, (string hometown, int gold)> members = new Dictionary<string, (string hometown, int gold)>();
 		readonly List<string> joinOrder = new List<string>();
 
