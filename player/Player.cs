@@ -39,13 +39,15 @@ public static class Player {
 		Scenes.Register();
 	}
 
-	// print/Debug.Log lines go to sink, and once a frame what the labels show (PrintLabels), so a label retyped every
-	// frame is printed when it changes
+	// print/Debug.Log lines go to sink, and at each frame's end what the labels show (PrintLabels), so a label retyped
+	// every frame is printed when it changes
 	public static void Output(Action<string> sink) {
 		Engine.Log = output = sink;
 		if (label_printer != null) UILabel.TextChanged -= label_printer;
 		label_printer = (label, text) => { if (!changed_labels.Contains(label)) changed_labels.Add(label); };
 		UILabel.TextChanged += label_printer;
+		Engine.FrameEnded -= PrintLabels;
+		Engine.FrameEnded += PrintLabels;
 	}
 
 	static bool scaled_to_zero(Transform t) {
@@ -83,7 +85,6 @@ public static class Player {
 	// one frame; paced to the wall clock when the player runs for real
 	public static void Frame() {
 		Engine.Step();
-		PrintLabels();
 		if (!is_realtime) return;
 		next_frame = Math.Max(next_frame + Engine.FrameTime, clock.Elapsed.TotalSeconds - 0.5);
 		double wait = next_frame - clock.Elapsed.TotalSeconds;

@@ -29,11 +29,11 @@ public sealed partial class Game : IDisposable {
 	}
 
 	public void Step(int frames = 1) {
-		for (int i = 0; i < frames; i++) Player.Frame();
+		Engine.Step(frames);
 	}
 
 	public void Seconds(float seconds) {
-		Step((int)Math.Ceiling(seconds / Engine.FrameTime - 1e-6));
+		Engine.StepSeconds(seconds);
 	}
 
 	public void Tap(string name) {

@@ -17,7 +17,7 @@ public class StartTests {
 	}
 
 	static void StepUntil(Func<bool> done, int frames = 6000) {
-		for (int i = 0; i < frames && !done(); i++) Player.Frame();
+		for (int i = 0; i < frames && !done(); i++) Engine.Step();
 		Assert.True(done());
 	}
 

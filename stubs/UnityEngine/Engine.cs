@@ -27,6 +27,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		public static double Now { get; private set; }
 		public static event Action<string> LevelLoaded;
+		public static event Action FrameEnded;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -143,6 +144,7 @@ namespace UnityEngine
 				if (pendingLevel != null) LoadScene(pendingLevel);
 				Compact();
 				prevFingers = fingers;
+				FrameEnded?.Invoke();
 			}
 		}
 
