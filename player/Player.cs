@@ -177,7 +177,7 @@ public static class Player {
 			case "quit": Application.Quit(); return 0;
 			default: refused = "unknown command: " + line.Trim(); break;
 			}
-		} catch (Exception e) when (e is FormatException || e is InvalidCastException || e is ArgumentException) {
+		} catch (Exception e) when (e is FormatException || e is InvalidCastException || e is ArgumentException || e is OverflowException) {
 			refused = e.Message;
 		}
 		if (refused != null) Console.WriteLine("refused: " + refused);

@@ -95,7 +95,7 @@ public static partial class Scenes {
 		arranger.angles = new Vector3[8];
 		for (int i = 0; i < 8; i++) {
 			arranger.poses[i] = new Vector3(-3.5f + i, 0, i % 2 == 0 ? -1.5f : 1.5f);
-			arranger.angles[i] = new Vector3(0, i % 2 == 0 ? 270 : 90, 0);
+			arranger.angles[i] = new Vector3(0, i % 2 == 0 ? 0 : 180, 0);
 		}
 	}
 }

@@ -75,7 +75,7 @@ public static partial class Scenes {
 		GameObject manager = Obj("0_SceneManager");
 		var save = Add<saves>(manager);
 		save.pathObjs = Obj("pathObjs");
-		// two wanderers: loads replays them with half a step each per fixed frame
+		// two wanderers: loads replays them a recorded frame per fixed frame
 		save.objs = Enumerable.Range(0, 2).Select(i => Obj("wander" + i, save.pathObjs)).ToArray();
 		for (int i = 0; i < 2; i++) {
 			save.objs[i].transform.localPosition = new Vector3(i * 4, 0, 0);

@@ -85,6 +85,7 @@ public class GameTests {
 		g.Step();
 		Assert.Null(GameObject.FindGameObjectWithTag("FOCUS_CAMERA"));
 		Assert.Equal("900", g.Label("gold"));
+		Assert.All(g.User.all_characters, c => Assert.Equal(c.transform.localPosition.z < 0 ? 0 : 180, c.transform.localEulerAngles.y, 1));   // both rows face the spots (z = 0)
 		Until(g, () => scene.mode == SceneManager_Game.MODE.ROUND1_FIGHTING);
 		Assert.Equal(new[] { "READY", "3", "2", "1", "GO!" }.Select(t => "roundLabel: " + t), g.Log.Where(l => l.StartsWith("roundLabel: ")));
 		foreach (var spot in scene.FightSpots) {   // round 1's pairs stand on their spots

@@ -37,6 +37,17 @@ public class HuntTests {
 		g.Seconds(2);
 		Assert.InRange(int.Parse(g.Label("remainTime")), 41, 43);
 		Assert.NotEqual(y, cam.localPosition.y);      // sways by itself
+		var sway = cam.GetComponent<hunt_camera_manager>();   // stopped and started again, as a shot does: one sway, not two
+		do { y = cam.localPosition.y; g.Step(); } while (cam.localPosition.y >= y);
+		do { y = cam.localPosition.y; g.Step(); } while (cam.localPosition.y <= y);   // just turned up
+		sway.stopAni();
+		g.Seconds(0.5f);
+		sway.start_Ani();
+		for (double end = Engine.Now + 1.4; Engine.Now < end;) {
+			y = cam.localPosition.y;
+			g.Step();
+			Assert.True(cam.localPosition.y >= y);
+		}
 		Player.Drag(700, 240, 100, 240);
 		Assert.Equal(40, cam.localEulerAngles.y, 2);  // limit
 		Player.Drag(100, 240, 440, 240);

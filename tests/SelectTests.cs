@@ -25,11 +25,11 @@ public class SelectTests {
 		return Engine.SceneObjects.Where(o => o != null && o.name == "game(Clone)").Select(o => o.GetComponent<listItem_manager>()).ToArray();
 	}
 
-	// 2_Select with a made-up game of roster ids 31..38 (31 % 10 = 1: RandomArrays.random1 = 5,2,7,0,4,1,6,3), 60 s before it starts
-	static Game Select() {
+	// 2_Select with a made-up game of roster ids first..first+7, by default 31..38 (31 % 10 = 1: RandomArrays.random1 = 5,2,7,0,4,1,6,3), 60 s before it starts
+	static Game Select(int first = 31) {
 		var g = new Game(server: false).Start("2_Select");
 		g.User.oneGameInfo = new oneGame_infos {
-			timeStamp = 1000, all_characters = new[] { 31, 32, 33, 34, 35, 36, 37, 38 },
+			timeStamp = 1000, all_characters = Enumerable.Range(first, 8).ToArray(),
 			win_number = new[] { 1, 2, 7, 4, 5, 0, 6, 8 }, second_number = new[] { 1, 2, 3, 4, 5, 0, 6, 8 },
 			lucky = new byte[] { 60, 70, 60, 90, 80, 100, 70, 80 } };
 		g.At(940);
@@ -134,6 +134,9 @@ public class SelectTests {
 		g.Tap("left");
 		g.Seconds(1);
 		Assert.Equal(first.names, g.Label("name"));
+		using (var g8 = Select(38))   // 38 % 10 = 8: random8 = 5,3,6,2,7,1,4,0
+			Assert.Equal(new[] { "43", "41", "44", "40", "45", "39", "42", "38" },
+				g8.Find("0_SceneManager").GetComponent<SceneManager_select>().characterObj.Select(c => c.name));
 	}
 
 	[Fact]
@@ -143,7 +146,7 @@ public class SelectTests {
 		g.Seconds(1);
 		Assert.Equal("MAX :  100", g.Label("bet_input_label"));
 		g.User.myGold = 50;
-		foreach (var (bet, warning) in new[] { ("101", "You exceed the maximum limit."), ("80", "Not enough gold!"), ("ten", ""), ("", "") }) {
+		foreach (var (bet, warning) in new[] { ("101", "You exceed the maximum limit."), ("80", "Not enough gold!"), ("ten", ""), ("", ""), ("-100", "") }) {
 			g.Type("bet_input", bet);
 			g.Tap("bet_ok");
 			g.Step(2);

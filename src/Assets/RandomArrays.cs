@@ -29,8 +29,10 @@ public class RandomArrays : MonoBehaviour {
 			return random6;	
 		} else if (value % 10 == 7) {
 			return random7;	
+		} else if (value % 10 == 8) {
+			return random8;
 		} else {
-			return random0;
+			return random9;
 		}
 	}
 }

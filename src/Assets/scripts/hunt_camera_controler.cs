@@ -54,8 +54,8 @@ public class hunt_camera_controler : MonoBehaviour
 				}
 			}
 			
-			// 손가락 갯수가 1개가 아닐 때
-			if(myTouches.Length > 1 || myTouches.Length == 0)
+			// 손가락 갯수가 1개가 아닐 때 (마우스 좌클릭을 누르고 있을 때는 빼고)
+			if(myTouches.Length > 1 || (myTouches.Length == 0 && !is_clicked))
 			{
 				is_clicked = false;
 				last_mousePos = Input.mousePosition;

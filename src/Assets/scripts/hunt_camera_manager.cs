@@ -27,6 +27,7 @@ public class hunt_camera_manager : MonoBehaviour
 	{
 		LeanTween.cancel(this.gameObject);
 		is_stop = true;
+		StopAllCoroutines();
 	}
 	IEnumerator IEnum_updown_ani()
 	{

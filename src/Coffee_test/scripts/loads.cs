@@ -14,7 +14,7 @@ public class loads : MonoBehaviour
 			for(int i = 0 ; i < objs.Length ; i ++)
 			{
 				objs[i].transform.localPosition = (Vector3)GetComponent<saves>().arrayList[i][(int)count];
-				count += 0.5f;
+				if(i == objs.Length - 1) count += 1;
 				if(count >= GetComponent<saves>().arrayList[i].Count)
 				{
 					count = 0;

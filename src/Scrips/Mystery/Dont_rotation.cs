@@ -8,7 +8,7 @@ public class Dont_rotation : MonoBehaviour
 
 	private void dont_rotation(){
 		Quaternion parentR = transform.parent.transform.localRotation;
-		float _y = parentR.y;
+		float _y = parentR.eulerAngles.y;
 
 		if(_y!=0){
 			transform.rotation = Quaternion.Euler(0,_y,0);

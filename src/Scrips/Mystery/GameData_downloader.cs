@@ -13,6 +13,7 @@ public class GameData_downloader : MonoBehaviour
 		yield return www;
 		if(www.error != null){
 			is_failed = true;
+			www.Dispose();
 			yield break;
 		}
 		standard_timeStamp = System.Convert.ToInt32(www.text);
@@ -34,6 +35,7 @@ public class GameData_downloader : MonoBehaviour
 		yield return www;
 		if(www.error != null){
 			is_failed = true;
+			www.Dispose();
 			yield break;
 		}
 		int timeStamp = System.Convert.ToInt32(www.text);
@@ -129,6 +131,7 @@ public class GameData_downloader : MonoBehaviour
 		yield return www;
 		if(www.error != null){
 			is_failed = true;
+			www.Dispose();
 			yield break;
 		}
 		System.IO.File.WriteAllBytes(STATICS.localPath+fileName+".zip", www.bytes);

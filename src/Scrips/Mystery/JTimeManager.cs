@@ -7,7 +7,7 @@ public class JTimeManager{
 		int year = today.Year;
 		int month = today.Month;
 		int date = today.Day;
-		string returnVal = year.ToString()+month.ToString()+date.ToString();
+		string returnVal = year.ToString()+month.ToString("00")+date.ToString("00");
 
 		return returnVal;
 	}

@@ -17,7 +17,7 @@ public class JTyping_Ani : MonoBehaviour
 		for(int i = 0; i<targetTXT.Length;i++){
 			nowSTr = targetTXT.Substring(0,i+1);
 			this.GetComponent<UILabel>().text = nowSTr;
-			if(nowSTr == " " || nowSTr == "\r\n"){
+			if(targetTXT[i] == ' ' || targetTXT[i] == '\r' || targetTXT[i] == '\n'){
 
 			}else{
 				this.GetComponent<AudioSource>().PlayOneShot(this.GetComponent<AudioSource>().clip);

@@ -36,7 +36,7 @@ public class LoadDB_manager  {
 		}
 
 		try{
-			FileStream fStream = new FileStream(path, FileMode.Open);
+			using FileStream fStream = new FileStream(path, FileMode.Open);
 			BinaryFormatter bFormatter = new BinaryFormatter();
 			list = (ArrayList) bFormatter.Deserialize(fStream);
 			MonoBehaviour.print(list.Count);
@@ -56,7 +56,7 @@ public class LoadDB_manager  {
 		string path = folder_path + "/" + file;
 
 		try{
-			FileStream fStream = new FileStream(path, FileMode.Open);
+			using FileStream fStream = new FileStream(path, FileMode.Open);
 			BinaryFormatter bFormatter = new BinaryFormatter();
 			list = (ArrayList) bFormatter.Deserialize(fStream);
 			MonoBehaviour.print(list.Count);

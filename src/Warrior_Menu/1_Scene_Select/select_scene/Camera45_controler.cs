@@ -47,7 +47,7 @@ public class Camera45_controler : MonoBehaviour {
                     continue;
                 }
             }
-            if(myTouches.Length > 1 || myTouches.Length == 0) {
+            if(myTouches.Length > 1 || (myTouches.Length == 0 && !is_clicked)) {
                 is_clicked = false;
                 continue;
             }

@@ -58,7 +58,7 @@ public class Popup_bet_manager : MonoBehaviour {
             print(bet_mount);
         }
 
-        if (bet_mount != 0) {
+        if (bet_mount > 0) {
             print(user.get_bet_maximum());
             print(bet_mount);
 

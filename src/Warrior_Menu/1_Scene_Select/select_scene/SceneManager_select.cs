@@ -119,7 +119,7 @@ public class SceneManager_select : MonoBehaviour {
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
         if (pauseStatus == false) {
-            if (user.is_tutorial_testMode) {
+            if (user == null || user.is_tutorial_testMode) {
                 return;
             }
 
