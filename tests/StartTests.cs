@@ -93,7 +93,7 @@ public class StartTests {
 		string fights = string.Concat(final.fightsList.Cast<bool>().Select(t => t ? "T" : "F"));
 		Assert.Equal(120, g.Log.Count(l => l.StartsWith("Winner: ")));
 		Assert.Contains($"Winner: {first.winner}, AB:{final.playerA} {final.playerB}, {fights}", g.Log);
-		File.Open(Path.Combine(Application.temporaryCachePath, "20261210" + "0.dat"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();   // closed after the check
+		File.Open(Path.Combine(Application.temporaryCachePath, "202612100.dat"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();   // hour 0, closed after the check
 	}
 
 	[Fact]
