@@ -1,4 +1,4 @@
-// 3_Game (issue #7): the tournament from 2_Select's bet to the menu, and the rules it rests on
+// 3_Game: the tournament from 2_Select's bet to the menu, and the rules it rests on
 // (HP and heal, combos and multipliers, earnings).
 using System;
 using System.Collections;

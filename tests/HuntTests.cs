@@ -1,4 +1,4 @@
-// Issue #8: the monster hunt (4_hunter1, 4_hunter2).
+// The monster hunt (4_hunter1, 4_hunter2).
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// 1_Menu: menu, status, money, join, ranking, tutorial, game list (issue #5).
+// 1_Menu: menu, status, money, join, ranking, tutorial, game list.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// 2_FightList and 2_Select (issue 6): the game list, select & bet, and the rules they rest on
+// 2_FightList and 2_Select: the game list, select & bet, and the rules they rest on
 // (the list window and its countdown texts, the odds, the bet rules).
 using System;
 using System.Linq;

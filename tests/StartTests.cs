@@ -1,4 +1,4 @@
-// Issue #4: the title (0_Main), the prolog (0_prolog), the fight maker and the DB check (5_DBCheck), and the rules they rest on.
+// The title (0_Main), the prolog (0_prolog), the fight maker and the DB check (5_DBCheck), and the rules they rest on.
 using System;
 using System.Collections;
 using System.IO;

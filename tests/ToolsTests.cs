@@ -1,4 +1,4 @@
-// Issue #9: the character creator (Monster_ji), the coffee intro (Intro_coffee) and the movement recorder (Coffee_test).
+// The character creator (Monster_ji), the coffee intro (Intro_coffee) and the movement recorder (Coffee_test).
 using System.Collections;
 using System.Linq;
 using UnityEngine;
