@@ -42,23 +42,23 @@ public class character_animation_manager : MonoBehaviour {
 		
 		if (character_information.status == Common_character_manager.STATUS.KNIGHT) {
 			animation.CrossFade ("Idle");
-			animation.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f, 1.1f);
+			animation["Idle"].speed = Random.Range(0.9f, 1.1f);
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Idle");
-			animation.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f, 1.1f);
+			animation["Idle"].speed = Random.Range(0.9f, 1.1f);
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MONSTER) {
 			int monsterIndex = System.Convert.ToInt32(gameObject.name);
 			if (monsterIndex <= 875) {
 				animation.CrossFade ("Idle1");
-				animation.GetComponent<Animation>()["Idle1"].speed = Random.Range(0.9f, 1.1f);
+				animation["Idle1"].speed = Random.Range(0.9f, 1.1f);
 			} else {
 				animation.CrossFade ("Idle");
-				animation.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f, 1.1f);
+				animation["Idle"].speed = Random.Range(0.9f, 1.1f);
 			}
 		}
 		
@@ -71,23 +71,23 @@ public class character_animation_manager : MonoBehaviour {
 		animation.Stop();
 		if (character_information.status == Common_character_manager.STATUS.KNIGHT) {
 			animation.CrossFade ("AttackMelee1");
-			animation.GetComponent<Animation>()["AttackMelee1"].speed = 1f;
+			animation["AttackMelee1"].speed = 1f;
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Mine1/Attack1");
-			animation.GetComponent<Animation>()["Mine1/Attack1"].speed = 1f;
+			animation["Mine1/Attack1"].speed = 1f;
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MONSTER) {
 			int monsterIndex = System.Convert.ToInt32(gameObject.name);
 			if (monsterIndex <= 875) {
 				animation.CrossFade ("Attack1");
-				animation.GetComponent<Animation>()["Attack1"].speed = 1.5f;
+				animation["Attack1"].speed = 1.5f;
 			} else {
 				animation.CrossFade ("AttackMelee1");
-				animation.GetComponent<Animation>()["AttackMelee1"].speed = 1f;
+				animation["AttackMelee1"].speed = 1f;
 			}
 		}
 	}
@@ -100,23 +100,23 @@ public class character_animation_manager : MonoBehaviour {
 		
 		if (character_information.status == Common_character_manager.STATUS.KNIGHT) {
 			animation.CrossFade ("Hit");
-			animation.GetComponent<Animation>()["Hit"].speed = 1f;
+			animation["Hit"].speed = 1f;
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MILITIA || 
 			character_information.status == Common_character_manager.STATUS.WARRIOR) {
 			animation.CrossFade ("Hit1");
-			animation.GetComponent<Animation>()["Hit1"].speed = 1f;
+			animation["Hit1"].speed = 1f;
 		}
 		
 		if (character_information.status == Common_character_manager.STATUS.MONSTER) {
 			int monsterIndex = System.Convert.ToInt32(gameObject.name);
 			if (monsterIndex <= 875) {
 				animation.CrossFade ("Hit1");
-				animation.GetComponent<Animation>()["Hit1"].speed = 1f;
+				animation["Hit1"].speed = 1f;
 			} else {
 				animation.CrossFade ("Hit1");
-				animation.GetComponent<Animation>()["Hit1"].speed = 1f;
+				animation["Hit1"].speed = 1f;
 			}
 		}
     }
@@ -126,7 +126,7 @@ public class character_animation_manager : MonoBehaviour {
 		animation = transform.Find("root").GetComponent <Animation>();
 		animation.Stop();
 		animation.Play("Death");
-		animation.GetComponent<Animation>()["Death"].speed = 1.0f;
+		animation["Death"].speed = 1.0f;
     }
 	
 	private void set_ini () {

@@ -119,7 +119,7 @@ public class detailFunc_hunt : MonoBehaviour
 		//パーティクル作る
 		GameObject dying_partilce = sceneManager.died_particle;
 		dying_partilce = Instantiate(dying_partilce) as GameObject;
-		dying_partilce.transform.parent = monsterObj.transform.Find("root").transform;
+		dying_partilce.transform.parent = monsterObj.transform.Find("root");
 		dying_partilce.transform.localScale = Vector3.one;
 		dying_partilce.transform.localPosition = new Vector3(0 , 0.33f , 0);
 		//뒤치기하기전에 부모 지정

@@ -45,7 +45,7 @@ public class popup_earning_manager : MonoBehaviour
 
 			if(user.now_character == user.character1234[i])
 			{
-				labelName[i].gameObject.GetComponent<UILabel>().applyGradient = true;
+				labelName[i].applyGradient = true;
 				labelName[i].gameObject.GetComponent<TweenScale>().enabled = true;
 
 				if(i == 0)

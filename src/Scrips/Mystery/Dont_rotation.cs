@@ -7,7 +7,7 @@ public class Dont_rotation : MonoBehaviour
 	}
 
 	private void dont_rotation(){
-		Quaternion parentR = transform.parent.transform.localRotation;
+		Quaternion parentR = transform.parent.localRotation;
 		float _y = parentR.eulerAngles.y;
 
 		if(_y!=0){

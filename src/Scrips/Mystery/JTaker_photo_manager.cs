@@ -93,8 +93,8 @@ public class JTaker_photo_manager : MonoBehaviour
 		int smallerIndex = -1;
 		int rIndex1 = user.oneGameInfo.round2_games[0].looser;
 		int rIndex2 = user.oneGameInfo.round2_games[1].looser;
-		GameObject rCharater1 = GameObject.Find(rIndex1.ToString()).gameObject;
-		GameObject rCharater2 = GameObject.Find(rIndex2.ToString()).gameObject;
+		GameObject rCharater1 = GameObject.Find(rIndex1.ToString());
+		GameObject rCharater2 = GameObject.Find(rIndex2.ToString());
 		if(rCharater1.GetComponent<Common_character_manager>().strength <= rCharater2.GetComponent<Common_character_manager>().strength){
 			returnVal[2] = rCharater1;
 			returnVal[3] = rCharater2;

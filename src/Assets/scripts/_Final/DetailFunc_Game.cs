@@ -65,8 +65,8 @@ public class DetailFunc_Game : MonoBehaviour {
 		for(int i = 0 ; i < 4 ; i++){
 			fightSpots[i].oneFight_info = user.oneGameInfo.round1_games[i];
 
-			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round1_games[i].playerA.ToString()).gameObject;
-			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round1_games[i].playerB.ToString()).gameObject;
+			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round1_games[i].playerA.ToString());
+			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round1_games[i].playerB.ToString());
 			
 			fightSpots[i].arrival_obj1 = fightSpots[i].character_obj1.GetComponent<Interaction_Chase> ().m_chaseObject;
 			fightSpots[i].arrival_obj2 = fightSpots[i].character_obj2.GetComponent<Interaction_Chase> ().m_chaseObject;
@@ -77,8 +77,8 @@ public class DetailFunc_Game : MonoBehaviour {
 		for(int i = 0 ; i < 2 ; i++){
 			fightSpots[i].oneFight_info = user.oneGameInfo.round2_games[i];
 
-			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round2_games[i].playerA.ToString()).gameObject;
-			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round2_games[i].playerB.ToString()).gameObject;
+			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round2_games[i].playerA.ToString());
+			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round2_games[i].playerB.ToString());
 			
 			fightSpots[i].arrival_obj1 = fightSpots[i].character_obj1.GetComponent<Interaction_Chase> ().m_chaseObject;
 			fightSpots[i].arrival_obj2 = fightSpots[i].character_obj2.GetComponent<Interaction_Chase> ().m_chaseObject;
@@ -89,8 +89,8 @@ public class DetailFunc_Game : MonoBehaviour {
 		for(int i = 0 ; i < 1 ; i++){
 			fightSpots[i].oneFight_info = user.oneGameInfo.round3_games[i];
 
-			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round3_games[i].playerA.ToString()).gameObject;
-			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round3_games[i].playerB.ToString()).gameObject;
+			fightSpots[i].character_obj1 = GameObject.Find(user.oneGameInfo.round3_games[i].playerA.ToString());
+			fightSpots[i].character_obj2 = GameObject.Find(user.oneGameInfo.round3_games[i].playerB.ToString());
 			
 			fightSpots[i].arrival_obj1 = fightSpots[i].character_obj1.GetComponent<Interaction_Chase> ().m_chaseObject;
 			fightSpots[i].arrival_obj2 = fightSpots[i].character_obj2.GetComponent<Interaction_Chase> ().m_chaseObject;

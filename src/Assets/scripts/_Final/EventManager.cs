@@ -71,7 +71,7 @@ public class EventManager : MonoBehaviour {
 		StartCoroutine(IEnum_show_eventAni("You lost", true));
 
 
-		GameObject secondPlayer = GameObject.Find (user.oneGameInfo.second_winner.ToString ()).gameObject;
+		GameObject secondPlayer = GameObject.Find (user.oneGameInfo.second_winner.ToString ());
 		if(character != secondPlayer){
 			yield return new WaitForSeconds(1.5f);
 			sceneManager.popup_continue.GetComponent<Popup_base_component>().Show();
@@ -139,7 +139,7 @@ public class EventManager : MonoBehaviour {
 	}
 
 	IEnumerator IEnum_show_eventMultiply(string inStr, int offset = 0){
-		yield return new WaitForSeconds((float)offset);
+		yield return new WaitForSeconds(offset);
 
 		is_multiply_operating = true;
 		

@@ -51,7 +51,7 @@ public class SceneManager_Game : MonoBehaviour {
 
 
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
-		eventManager = GameObject.Find ("0_EventManager").gameObject.GetComponent<EventManager>();
+		eventManager = GameObject.Find ("0_EventManager").GetComponent<EventManager>();
 		user = GameObject.Find ("0_user").GetComponent<user_glad>();
 		user.gameObject.GetComponent<Admob_muiltiManager> ().request_initialAD ();
 		

@@ -157,7 +157,7 @@ public class Popup_bet_manager : MonoBehaviour {
             
             if (characterManager.status == Common_character_manager.STATUS.KNIGHT ) {
                 animation.CrossFade("Jump");
-                animation.GetComponent<Animation>()["Jump"].speed = 1;
+                animation["Jump"].speed = 1;
                 yield return new WaitForSeconds(0.833f);
             }
             
@@ -189,7 +189,7 @@ public class Popup_bet_manager : MonoBehaviour {
 
             if (characterManager.status == Common_character_manager.STATUS.KNIGHT) {
                 animation.CrossFade("Jump");
-                animation.GetComponent<Animation>()["Jump"].speed = 1;
+                animation["Jump"].speed = 1;
                 yield return new WaitForSeconds(0.833f);
             }
 

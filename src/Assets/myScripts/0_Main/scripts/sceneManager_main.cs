@@ -24,7 +24,7 @@ public class sceneManager_main : MonoBehaviour {
 			GameObject characterObj = character_parentObj.transform.GetChild(i).gameObject;
 			Animation anis = characterObj.GetComponent<Animation>();
 			anis.CrossFade("Idle");
-			anis.GetComponent<Animation>()["Idle"].speed = Random.Range(0.9f,1.1f);
+			anis["Idle"].speed = Random.Range(0.9f,1.1f);
 		}
 
 		// load game data
