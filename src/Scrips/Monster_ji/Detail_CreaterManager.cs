@@ -12,7 +12,7 @@ public class Detail_CreaterManager : MonoBehaviour
 		try{
 			min = int.Parse(inputMin.value.Trim());
 			max = int.Parse(inputMax.value.Trim());
-		}catch(System.Exception e){
+		}catch(System.Exception){
 			return;
 		}
 		int index = 0;
@@ -60,7 +60,7 @@ public class Detail_CreaterManager : MonoBehaviour
 		try{
 			min = int.Parse(inputMin.value.Trim());
 			max = int.Parse(inputMax.value.Trim());
-		}catch(System.Exception e){
+		}catch(System.Exception){
 			return;
 		}
 		int index = 0;
@@ -102,11 +102,10 @@ public class Detail_CreaterManager : MonoBehaviour
 		int min = -1;
 		try{
 			min = int.Parse(inputMin.value.Trim());
-		}catch(System.Exception e){
+		}catch(System.Exception){
 			return;
 		}
 		int index = 0;
-		int max = zombie_prefab.Length + skel_prefab.Length;
 		Monster_Name mn = new Monster_Name();
 		// name count start
 		index = Make_monsters_detail(index,min,min_strength,prefabObj,zombie_prefab,mn);

@@ -45,7 +45,6 @@ public class JTaker_photo_manager : MonoBehaviour
 		int rad_y;
 		int height;
 		int width;
-		int centerX,centerY;
 		
 		int picWidth = (int)((picWith_ratio*Screen.height/2))*2+1;
 		int picHeight = (int)((picWith_ratio*Screen.height/2))*2+1;
@@ -90,7 +89,6 @@ public class JTaker_photo_manager : MonoBehaviour
 		returnVal[0] = GameObject.Find(num.ToString());
 		returnVal[1] = GameObject.Find(num2.ToString());
 		//round2
-		int smallerIndex = -1;
 		int rIndex1 = user.oneGameInfo.round2_games[0].looser;
 		int rIndex2 = user.oneGameInfo.round2_games[1].looser;
 		GameObject rCharater1 = GameObject.Find(rIndex1.ToString());

@@ -22,7 +22,6 @@ public class detailFunc_fighList : MonoBehaviour {
     }
     // ListView에 대한 라벨(오픈아이템)들을 수정하도록 함.
     IEnumerator IEnum_Updating_listView() {
-        TimeStamp_manager tw = new TimeStamp_manager();
         int now_timeStmap = 0; 
         int list_timeStamp = 0;
         int gap = 0;
@@ -119,9 +118,7 @@ public class detailFunc_fighList : MonoBehaviour {
         print(user.gameData_List.Count);
     }
     public oneGame_infos[] getGameinfos_20() {
-        TimeStamp_manager tw = new TimeStamp_manager();
         // user의 게임 정보들에서 시간을 비교하여 필요한 정보들만 골라낸다.
-        int check_stamp = 0;
         ArrayList list_count = new ArrayList();
 
         for (int i = 0; i < user.gameData_List.Count; i++) {

@@ -176,7 +176,6 @@ public class DetailFunc_Game : MonoBehaviour {
 	}
 	
 	IEnumerator IEnum_camera_orthographicSize(Camera cam, float targetValue, float ani_time){
-		float times = 0f;
 		float firstValue = cam.orthographicSize;
 		float deltas = 0f;
 		float deltavValue = 0f;
