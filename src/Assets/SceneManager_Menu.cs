@@ -24,9 +24,9 @@ public class SceneManager_Menu : MonoBehaviour {
 
     void Awake() {
        user = GameObject.Find("0_user").GetComponent<user_glad>();
-       Vector3 CAM = cameraObj.transform.localEulerAngles;
-       CAM.y = user.camera_angle;
-       cameraObj.transform.localEulerAngles = CAM;
+       Vector3 angles = cameraObj.transform.localEulerAngles;
+       angles.y = user.camera_angle;
+       cameraObj.transform.localEulerAngles = angles;
     }
 
     IEnumerator Start () {

@@ -31,8 +31,8 @@ public class popup_earning_manager : MonoBehaviour
 		{
 			texFaces[i].mainTexture = user.facePic_texture1234[i];
 
-			int tempStrenth = (user.character1234[i].GetComponent<Common_character_manager>().strength - 35);
-			labelName[i].text = "(LV"+tempStrenth.ToString()+") " + user.character1234[i].GetComponent<Common_character_manager>().names;
+			int character_lv = (user.character1234[i].GetComponent<Common_character_manager>().strength - 35);
+			labelName[i].text = "(LV"+character_lv.ToString()+") " + user.character1234[i].GetComponent<Common_character_manager>().names;
 
 			if(i == 0)
 				labelODDs[i].text = " X " + get_characters_firstODD(user.character1234[i]).ToString();
@@ -74,7 +74,7 @@ public class popup_earning_manager : MonoBehaviour
 	void Show_earnig()
 	{
 		//배팅한 금액을
-		int myMoney_now = user.betGold;
+		int betMoney = user.betGold;
 		//얼마나 땟습니까?
 		int moneyWon = 0;
 
@@ -86,20 +86,20 @@ public class popup_earning_manager : MonoBehaviour
 		if(user.oneGameInfo.winner.ToString() == myChoice)
 		{
 			is_won = true;
-			moneyWon = (int)(user.win_odd * myMoney_now * user.odd_multiply);
+			moneyWon = (int)(user.win_odd * betMoney * user.odd_multiply);
 			user.set_igaWorks(true , true , "game_win_1");
 		}
 		else if(user.oneGameInfo.second_winner.ToString() == myChoice)
 		{
 			is_won = true;
-			moneyWon = (int)(user.second_odd * myMoney_now * user.odd_multiply);
+			moneyWon = (int)(user.second_odd * betMoney * user.odd_multiply);
 			user.set_igaWorks(true , true , "game_win_2");
 		}
 		//돈만 토해놓고 4위권에 드셨을 때
 		else if(user.character1234[2].name == myChoice)
 		{
 			//본전.. 거는 돈에서 끝.
-			moneyWon = myMoney_now;
+			moneyWon = betMoney;
 			user.set_igaWorks(true , true , "game_win_3");
 		}
 		else

@@ -95,9 +95,9 @@ public class detailFunc_fighList : MonoBehaviour {
     public void save_datas_to_user() {
         this.user = GameObject.Find("0_user").GetComponent<user_glad>();
 
-        TimeStamp_manager tw = new TimeStamp_manager();
+        TimeStamp_manager stampManager = new TimeStamp_manager();
 
-        DateTime now_dayTime = tw.stamp_to_dateTime((int)user.now_timeStamp);
+        DateTime now_dayTime = stampManager.stamp_to_dateTime((int)user.now_timeStamp);
         DateTime aft_dayTime = now_dayTime.AddHours(1);
 
         print("torrotia load1");
@@ -119,7 +119,7 @@ public class detailFunc_fighList : MonoBehaviour {
     }
     public oneGame_infos[] getGameinfos_20() {
         // user의 게임 정보들에서 시간을 비교하여 필요한 정보들만 골라낸다.
-        ArrayList list_count = new ArrayList();
+        ArrayList list_games = new ArrayList();
 
         for (int i = 0; i < user.gameData_List.Count; i++) {
             oneGame_infos item = (oneGame_infos)user.gameData_List[i];
@@ -127,20 +127,20 @@ public class detailFunc_fighList : MonoBehaviour {
             int item_stamp = item.timeStamp;
             double gap = item_stamp - user.now_timeStamp;
             if (gap > 10 && gap < (30 * 40)) {
-                list_count.Add(item);
+                list_games.Add(item);
             }
         }
 
         // 10개 미만일경우는 메뉴로 리턴시킨다
-        if (list_count.Count < 10) {
+        if (list_games.Count < 10) {
             Resources.UnloadUnusedAssets();
             Application.LoadLevel("1_Menu");
         }
 
         // 골라낸 정보들을 배열로 보낸다.
-        oneGame_infos[] gameInfos20 = new oneGame_infos[list_count.Count];
-        for (int i = 0; i < list_count.Count; i++) {
-            gameInfos20[i] = (oneGame_infos)list_count[i];
+        oneGame_infos[] gameInfos20 = new oneGame_infos[list_games.Count];
+        for (int i = 0; i < list_games.Count; i++) {
+            gameInfos20[i] = (oneGame_infos)list_games[i];
         }
 
         return gameInfos20;

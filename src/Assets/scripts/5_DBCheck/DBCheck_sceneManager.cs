@@ -11,13 +11,13 @@ public class DBCheck_sceneManager : MonoBehaviour {
 		string month = inputMonth.value.Trim();
 		string day = inputDay.value.Trim();
 
-		LoadDB_manager Manager = new LoadDB_manager();
-		bool isFile = Manager.is_file(year, month, day);
+		LoadDB_manager dbManager = new LoadDB_manager();
+		bool isFile = dbManager.is_file(year, month, day);
 		print(isFile);
 		ArrayList loadData = null;
 
 		if(isFile){
-			loadData = Manager.loadDB(year, month, day);
+			loadData = dbManager.loadDB(year, month, day);
 			show_db_contents(loadData);
 		}
 	}

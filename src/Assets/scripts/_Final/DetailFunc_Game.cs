@@ -200,10 +200,10 @@ public class DetailFunc_Game : MonoBehaviour {
 	// 승리자 배당 정보 입력
 	public void set_oddInfo(){
 	
-		SceneManager_Game g = GetComponent<SceneManager_Game>();
+		SceneManager_Game sceneManager = GetComponent<SceneManager_Game>();
 		user_glad user = GameObject.Find ("0_user").GetComponent<user_glad>();
 
-		g.labelODD.text = "1st :  X " + user.win_odd.ToString() + "\r\n";
-		g.labelODD.text += "2nd :  X " + user.second_odd.ToString();
+		sceneManager.labelODD.text = "1st :  X " + user.win_odd.ToString() + "\r\n";
+		sceneManager.labelODD.text += "2nd :  X " + user.second_odd.ToString();
 	}
 }

@@ -6,7 +6,7 @@ public class Character_control_manager : MonoBehaviour {
     int arrivedNum;
 
 
-    float x1, x2, z1, z2, temps;
+    float x1, x2, z1, z2, squared_distance;
 
     public IEnumerator let_characters_moveTo_spot() {
         user_glad user = GameObject.Find("0_user").GetComponent<user_glad>();
@@ -32,9 +32,9 @@ public class Character_control_manager : MonoBehaviour {
         for (int i = 0; i < user.all_characters.Length; i++) {
             user.all_characters[i].GetComponent<Set_Direction>().enabled = true;
 
-            character_animation_manager temps = user.all_characters[i].GetComponent<character_animation_manager>();
+            character_animation_manager animationManager = user.all_characters[i].GetComponent<character_animation_manager>();
             
-            if (temps == null) {
+            if (animationManager == null) {
                 user.all_characters[i].AddComponent<character_animation_manager>();
             }
             user.all_characters[i].GetComponent<character_animation_manager>().set_walk();
@@ -189,12 +189,12 @@ public class Character_control_manager : MonoBehaviour {
         x2 = obj2.transform.position.x;
         z2 = obj2.transform.position.z;
 
-        temps = ((x1 - x2) * (x1 - x2)) + ((z1 - z2) * (z1 - z2));
+        squared_distance = ((x1 - x2) * (x1 - x2)) + ((z1 - z2) * (z1 - z2));
 
 
 
 
-        return Mathf.Sqrt(temps);
+        return Mathf.Sqrt(squared_distance);
     }
 
 }
