@@ -86,7 +86,7 @@ public class Popup_status_manager : MonoBehaviour {
     void set_status_slider() {
         int userStatus_int = (int)user.status;
 
-        if (userStatus_int == 10) {
+        if (userStatus_int == (int)user_glad.STATUS.EMPEROR) {
             slder_status.value = 1f;
             return;
         }
@@ -100,7 +100,7 @@ public class Popup_status_manager : MonoBehaviour {
         int userStatus_int = (int)user.status;
 
         UILabel btnLabel = btn_buy.transform.Find("Label").gameObject.GetComponent<UILabel>();
-        if (userStatus_int < 5) {
+        if (userStatus_int < (int)user_glad.STATUS.EQUES) {
             btnState = BUTTON_STATE.SALVE_1;
             btnLabel.text = "SLAVE +1";
         }else {
