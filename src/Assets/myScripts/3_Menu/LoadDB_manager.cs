@@ -40,7 +40,6 @@ public class LoadDB_manager  {
 			BinaryFormatter bFormatter = new BinaryFormatter();
 			list = (ArrayList) bFormatter.Deserialize(fStream);
 			MonoBehaviour.print(list.Count);
-			fStream.Close();
 		}
 		catch(Exception e){
 			MonoBehaviour.print("torrotia, error: ");
